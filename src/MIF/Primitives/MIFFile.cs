@@ -108,6 +108,37 @@ namespace MIF.Primitives {
 
     public ObjectColumns(int aSize) : base(aSize) { }
 
+    /// <summary>
+    /// Splits one MID row on the first character of the header delimiter, as MIDData.Save writes
+    /// it; a delimiter inside double quotes belongs to the value. The quotes that ConvertToString
+    /// puts around CHAR values are taken off, and columns past the end of the row get "".
+    /// </summary>
+    public static ObjectColumns Parse(string aLine, MIFFile.MIFHeader aHeader) {
+      char delimiter = aHeader.mDelimiter[0];
+      System.Collections.ArrayList fields = new System.Collections.ArrayList();
+      StringBuilder field = new StringBuilder();
+      bool inQuotes = false;
+      foreach(char c in aLine) {
+        if(c == '\"') inQuotes = !inQuotes;
+        if(c == delimiter && !inQuotes) {
+          fields.Add(field.ToString());
+          field.Length = 0;
+        } else field.Append(c);
+      }
+      fields.Add(field.ToString());
+
+      ObjectColumns result = new ObjectColumns(aHeader.mColumns.Length);
+      for(int i=0; i<aHeader.mColumns.Length; i++) {
+        string value = i < fields.Count ? fields[i] as string : "";
+        string type = aHeader.mColumns[i].mType;
+        bool isComplex = type.Trim().StartsWith("CHAR", System.StringComparison.InvariantCultureIgnoreCase);
+        if(isComplex && value.Length > 1 && value.StartsWith("\"") && value.EndsWith("\""))
+          value = value.Substring(1, value.Length - 2);
+        result.Add(new ObjectColumn(aHeader.mColumns[i].mName, value, type));
+      }
+      return result;
+    }
+
     public void InitFromHeader(MIFFile.MIFHeader aMIFHeader) {
       for(int i=0; i<aMIFHeader.mColumns.Length; i++) {
         // Each column starts with the two-character value "" (two quote marks).

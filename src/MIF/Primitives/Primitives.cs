@@ -1237,6 +1237,13 @@ namespace MIF.Primitives
     ///////////////////////////////////////////////////////////////////////////
     public sealed class MIFEmpty : BaseObject
     {
+        public MIFEmpty()
+        {
+            // The empty box of MIFSection, so the map extents leave the entry out.
+            mMinX = mMinY = double.MaxValue;
+            mMaxX = mMaxY = double.MinValue;
+        }
+
         #region *** Properties
         public override bool IsSelected
         {
