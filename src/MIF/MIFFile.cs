@@ -147,7 +147,9 @@ namespace MIF
 						}
 						else if(String.Compare(vKey,"Delimiter", true)==0)
 						{
-							mDelimiter=vParams[1].Trim('"');
+							// The character between the quotes, which may be the tab or space that
+							// the line was split on.
+							mDelimiter=mLine.Substring(mLine.IndexOf('"')+1,1);
 						}
 						else if(String.Compare(vKey,"Unique", true)==0)
 						{
