@@ -755,6 +755,8 @@ namespace MIFFile {
 			// m_EndOper already set still goes through, which is how the End object item closes
 			// the shape.
 			if (mIsGPS && !m_EndOper) return;
+			// A right button click only opens the context menu; End object comes here with null.
+			if (e is MouseEventArgs && (e as MouseEventArgs).Button == MouseButtons.Right) return;
 			DoOper();
 		}
 
