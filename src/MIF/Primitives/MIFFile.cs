@@ -97,7 +97,7 @@ namespace MIF.Primitives {
     public string ConvertToString(char aDelimiter) {
       StringBuilder result = new StringBuilder((int)aDelimiter);
       for(int i=0; i<Count; i++) {
-        bool isComplex = (this[i] as ObjectColumn).Type.Trim().StartsWith("CHAR", System.StringComparison.InvariantCultureIgnoreCase);
+        bool isComplex = IsComplex((this[i] as ObjectColumn).Type);
         if(isComplex) result.Append('\"');
         result.Append((this[i] as ObjectColumn).Value);
         if(isComplex) result.Append('\"');
@@ -107,6 +107,13 @@ namespace MIF.Primitives {
     }
 
     public ObjectColumns(int aSize) : base(aSize) { }
+
+    /// <summary>
+    /// CHAR columns are the ones whose values are quoted in the MID file.
+    /// </summary>
+    static bool IsComplex(string aType) {
+      return aType.Trim().StartsWith("CHAR", System.StringComparison.InvariantCultureIgnoreCase);
+    }
 
     /// <summary>
     /// Splits one MID row on the first character of the header delimiter, as MIDData.Save writes
@@ -131,8 +138,7 @@ namespace MIF.Primitives {
       for(int i=0; i<aHeader.mColumns.Length; i++) {
         string value = i < fields.Count ? fields[i] as string : "";
         string type = aHeader.mColumns[i].mType;
-        bool isComplex = type.Trim().StartsWith("CHAR", System.StringComparison.InvariantCultureIgnoreCase);
-        if(isComplex && value.Length > 1 && value.StartsWith("\"") && value.EndsWith("\""))
+        if(IsComplex(type) && value.Length > 1 && value.StartsWith("\"") && value.EndsWith("\""))
           value = value.Substring(1, value.Length - 2);
         result.Add(new ObjectColumn(aHeader.mColumns[i].mName, value, type));
       }
