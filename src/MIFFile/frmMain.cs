@@ -133,6 +133,7 @@ namespace MIFFile {
 		private void Undo() {
 			if (m_ClickedPoints.Count > 0) {
 				m_ClickedPoints.Clear() ;
+				m_GPSRawStrings.Clear();
 				region = null;
 				pline = null;
 				m_EndOper = true;
@@ -225,6 +226,10 @@ namespace MIFFile {
 
 			m_MIFFile = null;
 			MapTrans.IsInit = false;
+			// With no file, Undo has nothing to act on.
+			m_ClickedPoints.Clear();
+			m_GPSRawStrings.Clear();
+			cnt_opers = 0;
 			
 			m_Graphics.Clear(Color.White);
 			pbMain.Invalidate();
@@ -273,17 +278,18 @@ namespace MIFFile {
 			odMIF.RestoreDirectory = true;
 			if (odMIF.ShowDialog() != DialogResult.OK) return;
 			
-			// A failed Read or DrawInit returns before the panels are enabled. m_MIFFile still
-			// points to the new object by then.
-			m_MIFFile = new MIF.MIFFile(odMIF.FileName);
-			if (!m_MIFFile.Read()) {
+			// A failed Read or DrawInit returns before the panels are enabled, and m_MIFFile
+			// keeps the file that was open before.
+			MIF.MIFFile mifFile = new MIF.MIFFile(odMIF.FileName);
+			if (!mifFile.Read()) {
 				MessageBox.Show("Error reading file!");
 				return;
 			}
-			if (!m_MIFFile.DrawInit(pbMain)) {
+			if (!mifFile.DrawInit(pbMain)) {
 				MessageBox.Show("Error reading file!");
 				return;
 			}
+			m_MIFFile = mifFile;
 			this.Text = odMIF.FileName;
 			
 			m_SelectedObjects.Clear();
@@ -296,6 +302,8 @@ namespace MIFFile {
 			pnlGPS.Enabled = true;
 			btnNone_Click(btnNone, null);
 			m_ClickedPoints.Clear();
+			m_GPSRawStrings.Clear();
+			cnt_opers = 0;
 			saveToolStripMenuItem.Enabled = true;
 			exitToolStripMenuItem.Enabled = true;
 			m_ZoomCnt = 0;
@@ -420,6 +428,12 @@ namespace MIFFile {
 		}
 
 		private void deleteToolStripMenuItem_Click(object sender, EventArgs e) {
+			// Objects drawn since the file was opened are the last cnt_opers in the list, and
+			// Undo takes them from the end, so a deleted one no longer counts.
+			int firstDrawn = m_MIFFile.mMIFData.Objects.Count - cnt_opers;
+			for (int i=0; i<m_SelectedObjects.Count; i++) {
+				if (m_MIFFile.IndexOf(m_SelectedObjects[i] as BaseObject) >= firstDrawn) cnt_opers--;
+			}
 			m_MIFFile.Remove(m_SelectedObjects);
 			m_MIFFile.Draw(pbMain.Image as Bitmap);
 			pbMain.Invalidate();
