@@ -39,7 +39,7 @@ namespace MIF
 				if(aString==null) return false;
 				// Only the first word is compared, case-insensitively, so header keywords are
 				// recognised whatever their arguments.
-				aString=aString.Substring(0,aString.IndexOf(' '));
+				aString=aString.Split(new Char[] {' '})[0];
 				if	(	String.Compare(aString,"Version",true)!=0
 					&&	String.Compare(aString,"Charset",true)!=0
 					&&	String.Compare(aString,"Delimiter",true)!=0
@@ -189,15 +189,14 @@ namespace MIF
 						else if(String.Compare(vKey,"Columns",true)==0)
 						{
 							// The count is followed by exactly that many lines of the form "name
-							// type". Each line is split on single spaces, so a type that contains
-							// spaces keeps only its first word.
+							// type". The type is the rest of the line, so a type that contains
+							// spaces keeps all its words.
 							int vCount=int.Parse(vParams[1]);
 							mColumns=new MIFColumn[vCount];
 							for(int i=0;i<vCount;i++)
 							{
 								mLine=aCommandReader.ReadLine();
-								string[] vElements=mLine.Split(new Char[] {' '},StringSplitOptions.RemoveEmptyEntries);
-								MIFColumn vColumn=new MIFColumn(vElements[0],vElements[1]);
+								MIFColumn vColumn=MIFColumn.Parse(mLine);
 								mColumns[i]=vColumn;
 							}
 						}

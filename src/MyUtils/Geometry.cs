@@ -32,7 +32,7 @@ namespace MyUtils {
       // изчислява се минимално разстояние между тези точки
       double d = C * C - (A - B)/2 * ((A - B)/2);
       // f is the straight chord between the two points; the arc is recovered from it below.
-      double f = Math.Sqrt( d + (B - (Math.Abs(B - A)/2))*(B - (Math.Abs(B - A)/2)) );
+      double f = Math.Sqrt( d + (A + B)/2*((A + B)/2) );
 
       double z = 1 - (f/cdblRad)*(f/cdblRad)/2;
       // A zero chord means the same point; this also avoids dividing by zero in the arccos form

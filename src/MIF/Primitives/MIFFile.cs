@@ -15,12 +15,13 @@ namespace MIF.Primitives {
     }
 
     /// <summary>
-    /// Expects "name type" separated by one space; a line with fewer than two words throws.
+    /// Expects "name type": the name ends at the first space and the type is the rest of the
+    /// line; a line with fewer than two words throws.
     /// </summary>
     public static MIFColumn Parse(string aLine) {
       aLine = aLine.Trim();
-      string[] words = aLine.Split(' ');
-      return new MIFColumn(words[0], words[1]);
+      string[] words = aLine.Split(new char[] {' '}, 2);
+      return new MIFColumn(words[0], words[1].Trim());
     }
 
     public override string ToString() {
@@ -60,6 +61,11 @@ namespace MIF.Primitives {
       string[] words = MyUtils.Strings.Split(Type, new char[] {' ', '\t', '(', ')', ',', '.' });
       if(words.Length <= 0) return false;
       aMIFType = words[0];
+      // SMALL INTEGER is the one type of two words, and it has no width.
+      if(words.Length > 1 && String.Compare(words[0] + " " + words[1], MIF.MIFTypes.SmallInteger, true) == 0) {
+        aMIFType = MIF.MIFTypes.SmallInteger;
+        return true;
+      }
       if(words.Length > 1) aWidth = Int32.Parse(words[1]);
       if(words.Length > 2) aDecimals = Int32.Parse(words[2]);
       return true;

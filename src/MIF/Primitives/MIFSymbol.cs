@@ -57,9 +57,8 @@ namespace MIF.Primitives
 		public static void PutToComboSize(System.Windows.Forms.ComboBox.ObjectCollection aItems)
 		{
 			aItems.Clear();
-			// The upper bound is exclusive, so the list runs 1 to 47 and MaxSize itself is never
-			// offered.
-			for (int i = MinSize;i < MaxSize; i++)
+			// The list runs from MinSize to MaxSize, both offered.
+			for (int i = MinSize;i <= MaxSize; i++)
 			{
 				Strings.ItemsAdd(aItems,i.ToString(),i.ToString());
 			}

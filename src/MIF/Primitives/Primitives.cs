@@ -479,7 +479,7 @@ namespace MIF.Primitives
                 if (string.Compare(strArray[1], "Multiple") == 0)
                 {
                     nSections = int.Parse(strArray[2]);
-                    allocPointInStrArray = 1;
+                    allocPointInStrArray = 2;
                 }
                 ArrayList aSections = new ArrayList(nSections);
 
@@ -487,7 +487,7 @@ namespace MIF.Primitives
                 {
                     // The pre-increment lands on each node count in turn. Without "Multiple" the
                     // pointer starts at 0, so the first count is token 1. With "Pline Multiple 2
-                    // ..." it starts at 1, so the first count is token 3, after "Pline",
+                    // ..." it starts at 2, so the first count is token 3, after "Pline",
                     // "Multiple" and the section count.
                     int nNodes = int.Parse(strArray[++allocPointInStrArray]);
                     ArrayList aNodes = new ArrayList(nNodes);
@@ -514,10 +514,10 @@ namespace MIF.Primitives
                         int number1 = int.Parse(strArray[++allocPointInStrArray]);
                         int number2 = int.Parse(strArray[++allocPointInStrArray]);
                         aPen = new MIFPen(number1, number2, int.Parse(strArray[++allocPointInStrArray]));
+                        // Moves past the third pen number, so the next check looks at the token
+                        // after the pen.
+                        ++allocPointInStrArray;
                     }
-                    // Moves past the third pen number, so the next check looks at the token after
-                    // the pen.
-                    ++allocPointInStrArray;
                 }
 
                 if (allocPointInStrArray < strArray.Length)
@@ -820,11 +820,11 @@ namespace MIF.Primitives
                         ptr += 2;
                     }
 
-                // Sections get the parsed pen, or null if no Pen clause was present. Draw replaces
-                // section pens and brushes with the region's own before drawing.
+                // Sections get the parsed pen, or a default pen if no Pen clause was present. Draw
+                // replaces section pens and brushes with the region's own before drawing.
                 for (int i = 0; i < aSections.Count; i++)
                 {
-                    (aSections[i] as MIFSection).MIFPen = pn;
+                    (aSections[i] as MIFSection).MIFPen = pn ?? new MIFPen();
                 }
 
                 return new MIFRegion(aSections, pn, br, cn);
