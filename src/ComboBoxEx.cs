@@ -1,7 +1,7 @@
 using System;using System.Collections.Generic;using System.Text;using System.Windows.Forms;using System.Drawing;using System.Drawing.Design;namespace MyUtils.Controls {
 /// <summary>
 /// Owner-drawn combo box that paints an optional image from ImageList before each item's text;
-/// ImageList must be set before items are drawn.
+/// without an ImageList the items are drawn as plain text.
 /// </summary>
 public class ComboBoxEx : ComboBox {ImageList imageList;
   public ImageList ImageList {
@@ -14,13 +14,13 @@ public class ComboBoxEx : ComboBox {ImageList imageList;
   /// drawing the plain item text; index -1 draws the control's own Text.
   /// </summary>
   protected override void OnDrawItem(DrawItemEventArgs ea) {ea.DrawBackground();ea.DrawFocusRectangle();
-  ComboBoxExItem item;Size sz = imageList.ImageSize;Rectangle bounds = ea.Bounds;
-      try {item = (ComboBoxExItem)Items[ea.Index];
+  ComboBoxExItem item;Rectangle bounds = ea.Bounds;SolidBrush brush = new SolidBrush(ea.ForeColor);
+      try {item = (ComboBoxExItem)Items[ea.Index];Size sz = imageList.ImageSize;
         // Text is shifted right by the image width so it does not overlap the image.
-        if (item.ImageIndex != -1) {imageList.Draw(ea.Graphics, bounds.Left, bounds.Top, item.ImageIndex);ea.Graphics.DrawString(item.Text, ea.Font, new SolidBrush(ea.ForeColor), bounds.Left + sz.Width, bounds.Top);}
-        else  {ea.Graphics.DrawString(item.Text, ea.Font, new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);}}
-      catch {if (ea.Index != -1) { ea.Graphics.DrawString((Items[ea.Index].ToString()), ea.Font, new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);}else { ea.Graphics.DrawString(this.Text, ea.Font, new SolidBrush(ea.ForeColor), bounds.Left, bounds.Top);}}
-      base.OnDrawItem(ea);}
+        if (item.ImageIndex != -1) {imageList.Draw(ea.Graphics, bounds.Left, bounds.Top, item.ImageIndex);ea.Graphics.DrawString(item.Text, ea.Font, brush, bounds.Left + sz.Width, bounds.Top);}
+        else  {ea.Graphics.DrawString(item.Text, ea.Font, brush, bounds.Left, bounds.Top);}}
+      catch {if (ea.Index != -1) { ea.Graphics.DrawString((Items[ea.Index].ToString()), ea.Font, brush, bounds.Left, bounds.Top);}else { ea.Graphics.DrawString(this.Text, ea.Font, brush, bounds.Left, bounds.Top);}}
+      brush.Dispose();base.OnDrawItem(ea);}
   /// <summary>
   /// Item holding text and an image index; -1 means no image.
   /// </summary>

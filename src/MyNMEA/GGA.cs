@@ -14,14 +14,14 @@ namespace MyNMEA
         private double m_UtcTime;
         private string m_UtcTimeStr
         {
-            get { return m_UtcTime.ToString(); }
+            get { return m_UtcTime.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_UtcTime); }
         }
         
         private double m_Latitude;
         private string m_LatitudeStr
         {
-            get { return m_Latitude.ToString(); }
+            get { return m_Latitude.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_Latitude); }
         }
         /// <summary>
@@ -42,7 +42,7 @@ namespace MyNMEA
         private double m_Longitude;
         private string m_LongitudeStr
         {
-            get { return m_Longitude.ToString(); }
+            get { return m_Longitude.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_Longitude); }
         }
         /// <summary>
@@ -77,14 +77,14 @@ namespace MyNMEA
         private double m_HDOP;
         private string m_HDOPStr
         {
-            get { return m_HDOP.ToString(); }
+            get { return m_HDOP.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_HDOP); }
         }
         
         private double m_MSL_Altitude;
         private string m_MSL_AltitudeStr
         {
-            get { return m_MSL_Altitude.ToString(); }
+            get { return m_MSL_Altitude.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_MSL_Altitude); }
         }
         
@@ -98,7 +98,7 @@ namespace MyNMEA
         private double m_AltRef;
         private string m_AltRefStr
         {
-            get { return m_AltRef.ToString(); }
+            get { return m_AltRef.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_AltRef); }
         }
         
@@ -112,7 +112,7 @@ namespace MyNMEA
         private double m_DiffAge;
         private string m_DiffAgeStr
         {
-            get { return m_DiffAge.ToString(); }
+            get { return m_DiffAge.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_DiffAge); }
         }
         
@@ -120,7 +120,7 @@ namespace MyNMEA
 
         private string m_DiffStationStr
         {
-            get { return m_DiffStation.ToString(); }
+            get { return m_DiffStation.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_DiffStation); }
         }
         

@@ -14,7 +14,7 @@ namespace MyNMEA
         private double m_Latitude;
         private string m_LatitudeStr
         {
-            get { return m_Latitude.ToString(); }
+            get { return m_Latitude.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_Latitude); }
         }
         /// <summary>
@@ -38,7 +38,7 @@ namespace MyNMEA
         private double m_Longitude;
         private string m_LongitudeStr
         {
-            get { return m_Longitude.ToString(); }
+            get { return m_Longitude.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_Longitude); }
         }
         /// <summary>
@@ -62,7 +62,7 @@ namespace MyNMEA
         private double m_UtcTime;
         private string m_UtcTimeStr
         {
-            get { return m_UtcTime.ToString(); }
+            get { return m_UtcTime.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_UtcTime); }
         }
         

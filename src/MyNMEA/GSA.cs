@@ -63,21 +63,21 @@ namespace MyNMEA
         private double m_PDOP;
         private string m_PDOPStr
         {
-            get {return m_PDOP.ToString();}
+            get {return m_PDOP.ToString(MyUtils.Consts.nfi);}
             set { MyConvert.TryParseDouble(value, out m_PDOP); }
         }
         
         private double m_HDOP;
         private string m_HDOPStr
         {
-            get { return m_HDOP.ToString(); }
+            get { return m_HDOP.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_HDOP); }
         }
         
         private double m_VDOP;
         private string m_VDOPStr
         {
-            get { return m_VDOP.ToString(); }
+            get { return m_VDOP.ToString(MyUtils.Consts.nfi); }
             set { MyConvert.TryParseDouble(value, out m_VDOP); }
         }
         

@@ -63,8 +63,8 @@ namespace MyNMEA
             {
                 string[] lArr = Strings.Split(value, new char[] { (',') }, false);
 
-                // Every one of the four slots is rebuilt, even when the text has fewer blocks. A
-                // slot past the end is parsed from an empty string.
+                // Every one of the four slots is rebuilt. A slot past the end of the text is left
+                // null, so the getter stops there.
                 for(int i = 0; i < m_Channels.Length; i++)
                 {
                     StringBuilder sb = new StringBuilder();
@@ -80,7 +80,7 @@ namespace MyNMEA
                         if (lCnt == 4) break;
                         sb.Append(',');
                     }
-                    m_Channels[i] = ChannelData.Parse(sb.ToString());
+                    m_Channels[i] = i * 4 < lArr.Length ? ChannelData.Parse(sb.ToString()) : null;
                 }
             }
         }
@@ -201,21 +201,21 @@ namespace MyNMEA
             private double m_ElvDegree;
             private string m_ElvDegreeStr
             {
-                get { return m_ElvDegree.ToString(); }
+                get { return m_ElvDegree.ToString(MyUtils.Consts.nfi); }
                 set { MyConvert.TryParseDouble(value, out m_ElvDegree); }
             }
 
             private double m_AzDegree;
             private string m_AzDegreeStr
             {
-                get { return m_AzDegree.ToString(); }
+                get { return m_AzDegree.ToString(MyUtils.Consts.nfi); }
                 set { MyConvert.TryParseDouble(value, out m_AzDegree); }
             }
             
             private double m_SNR;
             private string m_SNRStr
             {
-                get { return m_SNR.ToString(); }
+                get { return m_SNR.ToString(MyUtils.Consts.nfi); }
                 set { MyConvert.TryParseDouble(value, out m_SNR); }
             }
             

@@ -26,7 +26,7 @@ namespace MyNMEA
 		{
 			get
 			{
-				return m_UtcTime.ToString();
+				return m_UtcTime.ToString(MyUtils.Consts.nfi);
 			}
 			set
 			{
@@ -50,7 +50,7 @@ namespace MyNMEA
 		{
 			get
 			{
-				return m_Latitude.ToString();
+				return m_Latitude.ToString(MyUtils.Consts.nfi);
 			}
 			set
 			{
@@ -82,7 +82,7 @@ namespace MyNMEA
 		{
 			get
 			{
-				return m_Longitude.ToString();
+				return m_Longitude.ToString(MyUtils.Consts.nfi);
 			}
 			set
 			{
@@ -114,7 +114,7 @@ namespace MyNMEA
 		{
 			get
 			{
-				return m_SpeedInKnots.ToString();
+				return m_SpeedInKnots.ToString(MyUtils.Consts.nfi);
 			}
 			set
 			{
@@ -126,7 +126,7 @@ namespace MyNMEA
 		{
 			get
 			{
-				return m_CourseOverGround.ToString();
+				return m_CourseOverGround.ToString(MyUtils.Consts.nfi);
 			}
 			set
 			{
@@ -152,7 +152,7 @@ namespace MyNMEA
 		{
 			get
 			{
-				return m_MV.ToString();
+				return m_MV.ToString(MyUtils.Consts.nfi);
 			}
 			set
 			{

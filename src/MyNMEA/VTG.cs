@@ -21,7 +21,7 @@ namespace MyNMEA
 		{
 			get
 			{
-				return m_CourseOG.ToString();
+				return m_CourseOG.ToString(MyUtils.Consts.nfi);
 			}
 			set
 			{
@@ -69,7 +69,7 @@ namespace MyNMEA
 		{
 			get
 			{
-				return m_SpeedOG.ToString();
+				return m_SpeedOG.ToString(MyUtils.Consts.nfi);
 			}
 			set
 			{
@@ -93,7 +93,7 @@ namespace MyNMEA
 		{
 			get
 			{
-				return m_SpeedInKmH.ToString();
+				return m_SpeedInKmH.ToString(MyUtils.Consts.nfi);
 			}
 			set
 			{
@@ -191,7 +191,7 @@ namespace MyNMEA
 		}
 
 		/// <summary>
-		/// Splitting on ',' and '*' places the checksum at index 9. Any exception while filling
+		/// Splitting on ',' and '*' places the checksum last. Any exception while filling
 		/// fields makes this return null.
 		/// </summary>
 		public static VTG Parse( string aMessage )
@@ -213,7 +213,12 @@ namespace MyNMEA
 						continue;
 					}
 
-					aVTG[ i ] = fieldsArr[ i ];
+					// The checksum is the last token, also when a mode indicator, which has no
+					// field here, stands before it.
+					if ( i == fieldsArr.GetLength( 0 ) - 1 )
+						aVTG[ 9 ] = fieldsArr[ i ];
+					else if ( i < 9 )
+						aVTG[ i ] = fieldsArr[ i ];
 				}
 
 				return aVTG;

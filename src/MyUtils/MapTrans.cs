@@ -56,14 +56,12 @@ namespace MyUtils {
     }
 
     /// <summary>
-    /// Point is a struct passed by value, so the caller's out_pix_point is not changed by this
-    /// overload.
+    /// Point is a struct, so the pixel coordinates reach the caller through an out parameter.
     /// </summary>
-    public static void GetPixel(PointDouble deg_point, Point out_pix_point) {
+    public static void GetPixel(PointDouble deg_point, out Point out_pix_point) {
       int x, y;
       GetPixel(deg_point.X, deg_point.Y, out x, out y);
-      out_pix_point.X = x;
-      out_pix_point.Y = y;
+      out_pix_point = new Point(x, y);
     }
 
     public static Point GetPixel(PointDouble deg_point) {
@@ -81,9 +79,10 @@ namespace MyUtils {
     }
 
     /// <summary>
-    /// PointDouble is a struct passed by value, so the caller's out_deg_point is not changed.
+    /// PointDouble is a struct, so the degree coordinates reach the caller through an out
+    /// parameter.
     /// </summary>
-    public static void GetDegree(Point pix_point, PointDouble out_deg_point) {
+    public static void GetDegree(Point pix_point, out PointDouble out_deg_point) {
       double x, y;
       GetDegree(pix_point.X, pix_point.Y, out x, out y);
       out_deg_point.X = x;

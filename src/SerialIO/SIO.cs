@@ -46,7 +46,7 @@ namespace SerialIO {
 
     bool OpenFile() {
       try {
-        m_FileStream = new FileStream(m_FileName, FileMode.Open);
+        m_FileStream = new FileStream(m_FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         return true;
       } catch { }
       return false;
