@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using MIF.Primitives;
 using MyNMEA;
@@ -65,6 +67,22 @@ namespace CMifEditor.Tests {
       Assert.Equal(Rmc.Trim(), parser.RawRMC);
       Assert.Equal(42 + 41.4 / 60, parser.m_dRMCLatitude, 9);
       Assert.Equal(23 + 19.2 / 60, parser.m_dRMCLongitude, 9);
+    }
+
+    [Fact]
+    public void ParsedSentencesGiveBackTheirFieldsAndChecksum() {
+      string gsa = "$GPGSA,A,3,04,05,09,12,24,25,29,31,,,,,1.8,1.0,1.5*3D";
+      CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+      try {
+        Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        string[] invariant = { RMC.Parse(Rmc.Trim()).ToString(), GSA.Parse(gsa).ToString() };
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        Assert.Equal(invariant, new[] { RMC.Parse(Rmc.Trim()).ToString(), GSA.Parse(gsa).ToString() });
+      } finally {
+        Thread.CurrentThread.CurrentCulture = culture;
+      }
+      // The mode indicator A stands before the checksum.
+      Assert.Equal("*09", VTG.Parse("$GPVTG,045.0,T,,M,2.5,N,4.6,K,A*09")[9]);
     }
 
     [Fact]

@@ -62,6 +62,28 @@ namespace CMifEditor.Tests {
     }
 
     [Fact]
+    public void HeaderKeepsWholeColumnTypes() {
+      string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".MIF");
+      File.WriteAllLines(path, new[] { "Version 300", "Columns 2", "  Name   Char(20)", "  Rooms SMALL INTEGER", "Data", "none" });
+      File.WriteAllLines(Path.ChangeExtension(path, ".MID"), new[] { "\"Hall\"\t2" });
+      MIF.MIFFile map = new MIF.MIFFile(path);
+
+      Assert.True(map.Read());
+      Assert.Equal(new[] { "Char(20)", "SMALL INTEGER" }, map.mMIFHeader.mColumns.Select(c => c.mType));
+      Assert.Equal("Hall", (map[0].Properties[0] as ObjectColumn).Value);
+      Assert.True(MIF.MIFFile.MIFHeader.IsHeaderObject("Version 300"));
+      Assert.False(MIF.MIFFile.MIFHeader.IsHeaderObject("Data"));
+    }
+
+    [Fact]
+    public void MultipleSectionPolylineKeepsItsNodes() {
+      MIFPolyLine pline = MIFPolyLine.Parse("Pline Multiple 2\r\n  3\r\n0 0\r\n1 1\r\n2 0\r\n  2\r\n5 5\r\n6 6\r\n    Pen (1,2,0)");
+
+      Assert.Equal(new[] { "0 0", "1 1", "2 0" }, (pline.mSections[0] as MIFSection).Nodes.Cast<object>().Select(n => n.ToString()));
+      Assert.Equal(new[] { "5 5", "6 6" }, (pline.mSections[1] as MIFSection).Nodes.Cast<object>().Select(n => n.ToString()));
+    }
+
+    [Fact]
     public void ParseKeepsQuotedDelimiterAndFillsMissingFields() {
       MIF.MIFFile.MIFHeader header = new MIF.MIFFile.MIFHeader();
       header.mDelimiter = ",";

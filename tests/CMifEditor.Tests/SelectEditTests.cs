@@ -1,10 +1,14 @@
+using System;
 using System.Collections;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
 using MIF.Primitives;
 using MIFFile;
+using MyUtils;
 using Xunit;
 
 namespace CMifEditor.Tests {
@@ -78,6 +82,49 @@ namespace CMifEditor.Tests {
       Assert.False(Valid("Decimal(5,1)", "1.25"));
       Assert.False(Valid("Logical", "yes"));
       Assert.True(Valid("Time", "anything"));
+      Assert.True(Valid("SMALL INTEGER", "12"));
+      Assert.False(Valid("Small Integer", "abc"));
+    }
+
+    [Fact]
+    public void DistanceIsTheSameBothWays() {
+      Assert.Equal(Geometry.DistPointToPoint(23.32, 42.69, 23.33, 60.0), Geometry.DistPointToPoint(23.33, 60.0, 23.32, 42.69), 6);
+    }
+
+    static object Call(frmMain aForm, string aMethod, params object[] aArgs) {
+      return typeof(frmMain).GetMethod(aMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(aForm, aArgs);
+    }
+
+    static FieldInfo Field(string aName) {
+      return typeof(frmMain).GetField(aName, BindingFlags.NonPublic | BindingFlags.Instance);
+    }
+
+    [Fact]
+    public void UndoTakesOnlyWhatWasDrawnAndIsStillThere() {
+      MIF.MIFFile map = new MIF.MIFFile(MapFileTests.CopyTownMap());
+      Assert.True(map.Read());
+      using(frmMain frm = new frmMain()) {
+        Call(frm, "frmMain_Load", frm, EventArgs.Empty);
+        Field("m_MIFFile").SetValue(frm, map);
+        Assert.True(map.DrawInit(Field("pbMain").GetValue(frm) as PictureBox));
+        Call(frm, "btnLine_Click", Field("btnLine").GetValue(frm), EventArgs.Empty);
+        // One click, Undo, then a whole line of two clicks.
+        foreach(int x in new[] { 50, -1, 100, 150 }) {
+          if(x < 0) Call(frm, "undoToolStripMenuItem_Click", null, EventArgs.Empty);
+          else {
+            Field("m_MouseDownPoint").SetValue(frm, new Point(x, 100));
+            Call(frm, "DoOper");
+          }
+        }
+        MIFLine line = map[5] as MIFLine;
+        Assert.Equal(2, line.GPSRawStrings.Count);
+
+        (Field("m_SelectedObjects").GetValue(frm) as ArrayList).Add(line);
+        Call(frm, "deleteToolStripMenuItem_Click", null, EventArgs.Empty);
+        Call(frm, "contextMenuStrip1_Opening", null, new CancelEventArgs());
+        Assert.False((Field("undoToolStripMenuItem").GetValue(frm) as ToolStripMenuItem).Enabled);
+        Assert.IsType<MIFEmpty>(map[4]);
+      }
     }
   }
 }
