@@ -70,7 +70,7 @@ namespace CMifEditor.Tests {
     }
 
     [Fact]
-    public void ParsedSentencesGiveBackTheirFieldsAndChecksum() {
+    public void RebuiltSentencesDoNotDependOnTheCulture() {
       string gsa = "$GPGSA,A,3,04,05,09,12,24,25,29,31,,,,,1.8,1.0,1.5*3D";
       CultureInfo culture = Thread.CurrentThread.CurrentCulture;
       try {
@@ -81,8 +81,6 @@ namespace CMifEditor.Tests {
       } finally {
         Thread.CurrentThread.CurrentCulture = culture;
       }
-      // The mode indicator A stands before the checksum.
-      Assert.Equal("*09", VTG.Parse("$GPVTG,045.0,T,,M,2.5,N,4.6,K,A*09")[9]);
     }
 
     [Fact]

@@ -108,6 +108,7 @@ namespace CMifEditor.Tests {
         Field("m_MIFFile").SetValue(frm, map);
         Assert.True(map.DrawInit(Field("pbMain").GetValue(frm) as PictureBox));
         Call(frm, "btnLine_Click", Field("btnLine").GetValue(frm), EventArgs.Empty);
+        ToolStripMenuItem undo = Field("undoToolStripMenuItem").GetValue(frm) as ToolStripMenuItem;
         // One click, Undo, then a whole line of two clicks.
         foreach(int x in new[] { 50, -1, 100, 150 }) {
           if(x < 0) Call(frm, "undoToolStripMenuItem_Click", null, EventArgs.Empty);
@@ -122,8 +123,14 @@ namespace CMifEditor.Tests {
         (Field("m_SelectedObjects").GetValue(frm) as ArrayList).Add(line);
         Call(frm, "deleteToolStripMenuItem_Click", null, EventArgs.Empty);
         Call(frm, "contextMenuStrip1_Opening", null, new CancelEventArgs());
-        Assert.False((Field("undoToolStripMenuItem").GetValue(frm) as ToolStripMenuItem).Enabled);
+        Assert.False(undo.Enabled);
         Assert.IsType<MIFEmpty>(map[4]);
+
+        // A line begun, then File > Close: nothing is left to undo.
+        Call(frm, "DoOper");
+        Call(frm, "exitToolStripMenuItem_Click", null, EventArgs.Empty);
+        Call(frm, "contextMenuStrip1_Opening", null, new CancelEventArgs());
+        Assert.False(undo.Enabled);
       }
     }
   }
