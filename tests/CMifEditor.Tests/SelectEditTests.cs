@@ -109,14 +109,15 @@ namespace CMifEditor.Tests {
         Assert.True(map.DrawInit(Field("pbMain").GetValue(frm) as PictureBox));
         Call(frm, "btnLine_Click", Field("btnLine").GetValue(frm), EventArgs.Empty);
         ToolStripMenuItem undo = Field("undoToolStripMenuItem").GetValue(frm) as ToolStripMenuItem;
-        // One click, Undo, then a whole line of two clicks.
-        foreach(int x in new[] { 50, -1, 100, 150 }) {
-          if(x < 0) Call(frm, "undoToolStripMenuItem_Click", null, EventArgs.Empty);
-          else {
-            Field("m_MouseDownPoint").SetValue(frm, new Point(x, 100));
-            Call(frm, "DoOper");
-          }
+        void Click(int aX) {
+          Field("m_MouseDownPoint").SetValue(frm, new Point(aX, 100));
+          Call(frm, "DoOper");
         }
+        // One click, Undo, then a whole line of two clicks.
+        Click(50);
+        Call(frm, "undoToolStripMenuItem_Click", null, EventArgs.Empty);
+        Click(100);
+        Click(150);
         MIFLine line = map[5] as MIFLine;
         Assert.Equal(2, line.GPSRawStrings.Count);
 
@@ -127,7 +128,7 @@ namespace CMifEditor.Tests {
         Assert.IsType<MIFEmpty>(map[4]);
 
         // A line begun, then File > Close: nothing is left to undo.
-        Call(frm, "DoOper");
+        Click(200);
         Call(frm, "exitToolStripMenuItem_Click", null, EventArgs.Empty);
         Call(frm, "contextMenuStrip1_Opening", null, new CancelEventArgs());
         Assert.False(undo.Enabled);
