@@ -51,12 +51,12 @@ namespace MIF.Primitives
                 if (string.Compare(strArray[0], "Point", true) != 0) // like "Point  434324.05 4345.34"
                     throw new ApplicationException("Error MIFPoint.Parse()");
 
-                // Symbol이 있는 경우
+                // With a Symbol
                 if (strArray.Length == 7 && string.Compare(strArray[3], "Symbol", true) == 0 )  // like "Point  x y Symbol (abc)"
                 {
                     pt = new MIFPoint(double.Parse(strArray[1]),double.Parse(strArray[2]),new MIFSymbol(int.Parse(strArray[4]), int.Parse(strArray[5]), int.Parse(strArray[6])));
                 }
-                // Symbol이 없는 경우
+                // Without a Symbol
                 else
                 {
                     pt = new MIFPoint(double.Parse(strArray[1]), double.Parse(strArray[2]),null);
@@ -111,7 +111,7 @@ namespace MIF.Primitives
             return false;
         }
 
-        // *** member variables ⇒ 
+        // *** member variables
         public MIFSymbol mSymbol;
         private double mX;
         private double mY;
@@ -128,7 +128,6 @@ namespace MIF.Primitives
             }
         }
     }
-    //1 
     #region  **             ** MIFLine **                         **
     ///////////////////////////////////////////////////////////////////////////
     //////     MIFLine
@@ -165,8 +164,6 @@ namespace MIF.Primitives
 
         //----------------------------------------------
 
-        //4
-
         public override bool IsSelected
         {
             get
@@ -199,7 +196,7 @@ namespace MIF.Primitives
             {
                 g = Graphics.FromImage(aBitmap);
                 if (mIsSelected)
-                    aPen = new Pen(Defaults.SelectColor, mMIFPen.Width - 1); // IsSelected면 mWidth를 1 줄인다
+                    aPen = new Pen(Defaults.SelectColor, mMIFPen.Width - 1); // one pixel narrower when selected
                 else
                     aPen = mMIFPen.NewPen();
 
@@ -229,7 +226,6 @@ namespace MIF.Primitives
             }
         }
 
-        //2  원래 Parse임.
         public static MIFLine Parse(string aString)
         {
             try
@@ -256,8 +252,6 @@ namespace MIF.Primitives
 
             }
         }
-
-        //3
 
         public override string ToString()
         {
@@ -291,7 +285,7 @@ namespace MIF.Primitives
     ///////////////////////////////////////////////////////////////////////////
     public class MIFPolyLine : BaseObject
     {
-        public ArrayList mSections; // 이 변수로 Section과 연관됨.
+        public ArrayList mSections;
         private bool mIsSmooth;
         private MIFPen mMIFPen;
 
@@ -335,7 +329,7 @@ namespace MIF.Primitives
             // Runs after MIFSection.RemoveAt, which empties a section that falls below two nodes.
             // So removing the second-to-last node removes the section itself, and every later
             // section index shifts down by one.
-            if ((mSections[aSection] as MIFSection).Nodes.Count <= 0) mSections.RemoveAt(aSection); //아무 node가 없으면 fine
+            if ((mSections[aSection] as MIFSection).Nodes.Count <= 0) mSections.RemoveAt(aSection);
         }
         private double GetMinX()
         {
@@ -393,8 +387,6 @@ namespace MIF.Primitives
         #endregion
 
 
-        //4
-
         public override bool IsSelected
         {
             get
@@ -429,7 +421,6 @@ namespace MIF.Primitives
             return true;
         }
 
-        //2	
         public MIFPolyLine(bool IsSmooth, MIFPen aPen, ArrayList aSections)
         {
             mSections = aSections;
@@ -446,7 +437,6 @@ namespace MIF.Primitives
             mMaxX = GetMaxX();
             mMaxY = GetMaxY();
         }
-        //3
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
@@ -463,7 +453,6 @@ namespace MIF.Primitives
             sb.Append(mMIFPen);
             return sb.ToString();
         }
-        //5.
         public static MIFPolyLine Parse(string aString)
         {
             try
@@ -636,8 +625,6 @@ namespace MIF.Primitives
         }
         #endregion
 
-        //4
-
         public override bool IsSelected
         {
             get
@@ -724,7 +711,6 @@ namespace MIF.Primitives
             return true;
         }
 
-        //3
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
@@ -740,7 +726,6 @@ namespace MIF.Primitives
                 sb.Append(string.Format("{0,10} {1}\r\n", "Center", mCenter));
             return sb.ToString();
         }
-        //2
         public MIFRegion(ArrayList aPolygons, MIFPen aPen, MIFBrush aBrush, MIFNode aCenter)
         {
             mSections = aPolygons;
@@ -761,7 +746,6 @@ namespace MIF.Primitives
             mMaxX = GetMaxX();
             mMaxY = GetMaxY();
         }
-        //5
         public static MIFRegion Parse(string aString)
         {
             MIFPen pn = null;
@@ -943,7 +927,6 @@ namespace MIF.Primitives
             }
             return true;
         }
-        //4 e
 
         public override bool IsSelected
         {
@@ -1006,7 +989,6 @@ namespace MIF.Primitives
             }
         }
 
-        //2
         public MIFSection(ArrayList aNodes, SectionType aSectionType, MIFPen aMIFPen, MIFBrush aMIFBrush)
         {
             mNodes = aNodes;
@@ -1019,7 +1001,6 @@ namespace MIF.Primitives
             m_MIFBrush = aMIFBrush;
         }
 
-        //3
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
@@ -1033,7 +1014,7 @@ namespace MIF.Primitives
             return sb.ToString();
         }
 
-        //4. Data Access
+        // Data Access
         public ArrayList Nodes
         {
             get
@@ -1042,7 +1023,6 @@ namespace MIF.Primitives
             }
         }
 
-        //5.
         public override bool Draw(Bitmap aBitmap)
         {
             Graphics g = null;
@@ -1067,7 +1047,7 @@ namespace MIF.Primitives
                 {
                     // A selected section keeps its own fill, but its outline is drawn in the
                     // selection color at one pixel less than its width.
-                    aPen = new Pen(Defaults.SelectColor, MIFPen.Width - 1); // IsSelected면 mWidth를 1 줄인다
+                    aPen = new Pen(Defaults.SelectColor, MIFPen.Width - 1);
                     aBrush = m_MIFBrush.NewBrush();
                     // Only polygon sections are filled. The fill is drawn before the outline so
                     // the outline stays on top.
@@ -1101,7 +1081,6 @@ namespace MIF.Primitives
             return true;
         }
 
-        //5
         public static MIFSection Parse(string aString, SectionType aSectionType)
         {
             if (aString == null) throw new ApplicationException("Invalid Section string");
@@ -1180,7 +1159,7 @@ namespace MIF.Primitives
         /// Records whether the node came from parsed text (true) or was computed (false).
         /// MIFRegion.ToString writes only a Center that was read.
         /// </summary>
-        private bool mIsRead; //ZKWOR, 그리기 판단
+        private bool mIsRead;
 
         public override int GetHashCode()
         {
