@@ -15,9 +15,9 @@ namespace MIF
 		{
 			public MIFHeader()
 			{
-				mVersion=300.ToString();
-				mDelimiter="\t";
-				mCharSet="WindowsCyrillic";
+				mVersion=Defaults.Header_Version.ToString();
+				mDelimiter=Defaults.Header_Delimiter;
+				mCharSet=Defaults.Header_Charset;
 				mColumns=new MIFColumn[0];
 				mCoordSys="";			// Earth Projection 1, 104
 				mIndex=new int[0];
@@ -649,7 +649,7 @@ namespace MIF
 
 			MIFNode vNode1=new MIFNode(vPoint.X,vPoint.Y,true);
 			
-			MIFPen vPen=new MIFPen(aStyle.LineWidth,2,aStyle.LineColor);
+			MIFPen vPen=new MIFPen(aStyle.LineWidth,Defaults.Pen_pattern,aStyle.LineColor);
 
 			MIFLine vL=new MIFLine(vNode,vNode1,vPen);
 			vL.GPSRawStrings.AddRange(aGpsRawStrings);
@@ -694,7 +694,7 @@ namespace MIF
 			for(int i=0;i<mMIFData.Objects.Count;i++)
 			{
 				BaseObject vObj=mMIFData.Objects[i] as BaseObject;
-				if(vObj.DoSelect(vPoint.X,vPoint.Y,5))
+				if(vObj.DoSelect(vPoint.X,vPoint.Y,Defaults.DistToObjectToSelectInPixels))
 				{
 					vSelectedObjectsList.Add(vObj);
 				}

@@ -46,7 +46,7 @@ namespace MIFFile {
 		private MIF.Primitives.MIFSection section = null;
 		private MIF.Primitives.MIFRegion region = null;
 
-		private Styles m_CurrentStyle = new Styles(67, 1, 0, 0xFFFFFF, 15);
+		private Styles m_CurrentStyle = new Styles(Defaults.Symbol_Shape, Defaults.Line_width, Defaults.Line_color, Defaults.Brush_backcolor, Defaults.Symbol_Size);
 		private MyUtils.Controls.ColorPaletteDialog m_ColorDialog = null;
 
 
@@ -55,7 +55,7 @@ namespace MIFFile {
 		private System.Random rnd = new Random();
 		private int cnt_opers = 0;
 
-		private byte[] buf = new byte[256];
+		private byte[] buf = new byte[BUFSIZE];
 		
 		private System.Windows.Forms.MenuStrip msMain;
 		private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
@@ -643,8 +643,8 @@ namespace MIFFile {
 						this.btnGPS.Enabled = false;
 						// The section is created with the current pen and brush at its start.
 						// Style changes made later do not reach a shape that is already open.
-						section = new MIFSection(new ArrayList(), SectionType.PolyLine, new MIFPen(m_CurrentStyle.LineWidth, 2, m_CurrentStyle.LineColor), new MIFBrush(2, m_CurrentStyle.SolidColor, m_CurrentStyle.SolidColor));
-						pline = new MIFPolyLine(false, new MIFPen(m_CurrentStyle.LineWidth, 2, m_CurrentStyle.LineColor), new ArrayList());
+						section = new MIFSection(new ArrayList(), SectionType.PolyLine, new MIFPen(m_CurrentStyle.LineWidth, Defaults.Pen_pattern, m_CurrentStyle.LineColor), new MIFBrush(Defaults.Brush_pattern, m_CurrentStyle.SolidColor, m_CurrentStyle.SolidColor));
+						pline = new MIFPolyLine(false, new MIFPen(m_CurrentStyle.LineWidth, Defaults.Pen_pattern, m_CurrentStyle.LineColor), new ArrayList());
 					}
 					// The first click opens the shape and clears m_EndOper, so that same click
 					// also adds the first vertex. A later click made through End object finds
@@ -682,11 +682,11 @@ namespace MIFFile {
 						this.pnlStyles.Enabled = false;
 						this.fileToolStripMenuItem.Enabled = false;
 						this.btnGPS.Enabled = false;
-						section = new MIFSection(new ArrayList(), SectionType.Polygon, new MIFPen(m_CurrentStyle.LineWidth, 2, m_CurrentStyle.LineColor), new MIFBrush(2, m_CurrentStyle.SolidColor, m_CurrentStyle.SolidColor));
+						section = new MIFSection(new ArrayList(), SectionType.Polygon, new MIFPen(m_CurrentStyle.LineWidth, Defaults.Pen_pattern, m_CurrentStyle.LineColor), new MIFBrush(Defaults.Brush_pattern, m_CurrentStyle.SolidColor, m_CurrentStyle.SolidColor));
 						// The region starts with no sections. The node at 0,0 is passed to the
 						// constructor and the section filled by clicks is added when the shape is
 						// finished.
-						region = new MIFRegion(new ArrayList(), new MIFPen(m_CurrentStyle.LineWidth, 2, m_CurrentStyle.LineColor), new MIFBrush(2, m_CurrentStyle.SolidColor, m_CurrentStyle.SolidColor), new MIFNode(0.0, 0.0, true));
+						region = new MIFRegion(new ArrayList(), new MIFPen(m_CurrentStyle.LineWidth, Defaults.Pen_pattern, m_CurrentStyle.LineColor), new MIFBrush(Defaults.Brush_pattern, m_CurrentStyle.SolidColor, m_CurrentStyle.SolidColor), new MIFNode(0.0, 0.0, true));
 					}
 					if (!m_EndOper) {
 						m_ClickedPoints.Add(new Point(m_MouseDownPoint.X, m_MouseDownPoint.Y));

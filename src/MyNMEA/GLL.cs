@@ -158,12 +158,12 @@ namespace MyNMEA
         }
 
         /// <summary>
-        /// Only a status of exactly "A", the same value as Misc.VALID, counts as valid. A null
+        /// Only a status of exactly Misc.VALID ("A") counts as valid. A null
         /// status counts as invalid.
         /// </summary>
         public override bool IsValid()
         {
-            if (m_Valid != "A") return false;
+            if (m_Valid != Misc.VALID) return false;
             else return true;
         }
 

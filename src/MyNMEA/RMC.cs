@@ -324,8 +324,8 @@ namespace MyNMEA
 
 		public override bool IsValid()
 		{
-			// Only status "A" counts as valid. Null or any other status is rejected.
-			if ( m_Status != "A" ) 
+			// Only status Misc.VALID ("A") counts as valid. Null or any other status is rejected.
+			if ( m_Status != Misc.VALID ) 
 				return false;
 
 			return true;
