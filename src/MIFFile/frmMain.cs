@@ -94,8 +94,8 @@ namespace MIFFile {
 		private System.Windows.Forms.Panel pnlAction;
 		private System.Windows.Forms.Panel pnlGPS;
 		private System.Windows.Forms.ToolStripMenuItem undoToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem closeToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem1;
 
 		private System.Windows.Forms.Panel pnlSym;
 		private System.Windows.Forms.Timer timerGetGPSDATA;
@@ -222,7 +222,7 @@ namespace MIFFile {
 			pnlStyles.Enabled = false;
 			pnlGPS.Enabled = false;
 			saveToolStripMenuItem.Enabled = false;
-			exitToolStripMenuItem.Enabled = false;
+			closeToolStripMenuItem.Enabled = false;
 
 			m_MIFFile = null;
 			MapTrans.IsInit = false;
@@ -305,7 +305,7 @@ namespace MIFFile {
 			m_GPSRawStrings.Clear();
 			cnt_opers = 0;
 			saveToolStripMenuItem.Enabled = true;
-			exitToolStripMenuItem.Enabled = true;
+			closeToolStripMenuItem.Enabled = true;
 			m_ZoomCnt = 0;
 		}
 
@@ -473,7 +473,7 @@ namespace MIFFile {
 		private void toolcbSymbolID_SelectedIndexChanged(object sender, EventArgs e) {
 		}
 
-		private void tscbSymbolSize_SelectedIndexChanged(object sender, EventArgs e) {
+		private void cbSymbolSize_SelectedIndexChanged(object sender, EventArgs e) {
 			m_CurrentStyle.SymbolSize = Int32.Parse(Strings.ComboGet(cbSymbolSize));
 			if (m_SelectedObjects.Count > 0) {
 				BaseObject bo = m_SelectedObjects[0] as BaseObject;
@@ -488,7 +488,7 @@ namespace MIFFile {
 			}
 		}
 
-		private void tscbLineWidth_SelectedIndexChanged(object sender, EventArgs e) {
+		private void cbLineWidth_SelectedIndexChanged(object sender, EventArgs e) {
 			m_CurrentStyle.LineWidth = Int32.Parse(Strings.ComboGet(cbLineWidth));
 			if (m_SelectedObjects.Count > 0) {
 				BaseObject bo = m_SelectedObjects[0] as BaseObject;
@@ -792,7 +792,7 @@ namespace MIFFile {
 			Undo();
 		}
 
-		private void exitToolStripMenuItem1_Click(object sender, EventArgs e) {
+		private void exitToolStripMenuItem_Click(object sender, EventArgs e) {
 			Close();
 		}
 
@@ -802,9 +802,9 @@ namespace MIFFile {
 			e.Cancel = MessageBox.Show("Exit?", "Confirm", MessageBoxButtons.YesNo) == DialogResult.No;
 		}
 
-		private void exitToolStripMenuItem_Click(object sender, EventArgs e) {
+		private void closeToolStripMenuItem_Click(object sender, EventArgs e) {
 			this.PrepareForm();
-			this.exitToolStripMenuItem.Enabled = false;
+			this.closeToolStripMenuItem.Enabled = false;
 		}
 
 		private void pnlSym_Paint(object sender, PaintEventArgs e) {

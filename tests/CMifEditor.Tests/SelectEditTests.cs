@@ -129,7 +129,7 @@ namespace CMifEditor.Tests {
 
         // A line begun, then File > Close: nothing is left to undo.
         Click(200);
-        Call(frm, "exitToolStripMenuItem_Click", null, EventArgs.Empty);
+        Call(frm, "closeToolStripMenuItem_Click", null, EventArgs.Empty);
         Call(frm, "contextMenuStrip1_Opening", null, new CancelEventArgs());
         Assert.False(undo.Enabled);
       }
