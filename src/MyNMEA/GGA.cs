@@ -192,14 +192,12 @@ namespace MyNMEA
         {
             try
             {
-                GGA lGAA = new GGA(16);
-                lGAA.m_RawMessage = aMessage;
-
-                string lMsg = lGAA.m_RawMessage;
+                GGA lGGA = new GGA(16);
+                lGGA.m_RawMessage = aMessage;
 
                 // '*' is also a separator, so the checksum lands in the last array slot, which is
                 // index 15 for a complete sentence.
-                string[] lArr = Strings.Split(lMsg, new char[] { ',', '*' }, false);
+                string[] lArr = Strings.Split(aMessage, new char[] { ',', '*' }, false);
 
                 for(int i = 0; i < lArr.Length; i++)
                 {
@@ -207,10 +205,10 @@ namespace MyNMEA
                     if (lArr[i] == null) continue;
                     // Numeric setters ignore the parse result, so unparsable text leaves whatever
                     // the conversion returned.
-                    lGAA[i] = lArr[i];
+                    lGGA[i] = lArr[i];
                 }
 
-                return lGAA;
+                return lGGA;
             }
             catch
             {

@@ -133,10 +133,8 @@ namespace MyNMEA
                 GLL lGLL = new GLL(9);
                 lGLL.m_RawMessage = aMessage;
 
-                string lMsg = lGLL.m_RawMessage;
-
                 // Splitting on '*' as well puts the checksum token at index 8.
-                string[] lArr = Strings.Split(lMsg, new char[] { ',', '*' }, false);
+                string[] lArr = Strings.Split(aMessage, new char[] { ',', '*' }, false);
 
                 for (int i = 0; i < lArr.Length; i++)
                 {

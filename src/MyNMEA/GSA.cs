@@ -138,9 +138,7 @@ namespace MyNMEA
                 GSA lGSA = new GSA(8);
                 lGSA.m_RawMessage = aMessage;
 
-                string lMsg = lGSA.m_RawMessage;
-
-                string[] lArr = Strings.Split(lMsg, new char[] { ',', '*' }, false);
+                string[] lArr = Strings.Split(aMessage, new char[] { ',', '*' }, false);
 
                 StringBuilder sb = new StringBuilder();
                 int lArrInd = 0;

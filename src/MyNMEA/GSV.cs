@@ -132,9 +132,7 @@ namespace MyNMEA
                 GSV lGSV = new GSV(6);
                 lGSV.m_RawMessage = aMessage;
 
-                string lMsg = lGSV.m_RawMessage;
-
-                string[] lArr = Strings.Split(lMsg, new char[] { ',', '*' }, false);
+                string[] lArr = Strings.Split(aMessage, new char[] { ',', '*' }, false);
 
                 StringBuilder sb = new StringBuilder();
                 int lArrInd = 0;
@@ -260,9 +258,7 @@ namespace MyNMEA
                 {
                     ChannelData lChannelData = new ChannelData();
 
-                    string lMsg = aStr;
-
-                    string[] lArr = Strings.Split(lMsg, new char[] { ',' }, false);
+                    string[] lArr = Strings.Split(aStr, new char[] { ',' }, false);
 
                     for (int i = 0; i < lArr.Length; i++)
                     {

@@ -292,8 +292,7 @@ namespace MyNMEA
 				RMC aRmc = new RMC( 14 );
 				aRmc.m_RawMessage = aMessage;
 
-				string vStr = aRmc.m_RawMessage;
-				string[] fieldsArr = Strings.Split( vStr, new char[] { ',','*' }, false );
+				string[] fieldsArr = Strings.Split( aMessage, new char[] { ',','*' }, false );
 
 				for ( int i = 0; i < fieldsArr.GetLength( 0 ); i++ )
 				{

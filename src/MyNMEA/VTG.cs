@@ -202,8 +202,7 @@ namespace MyNMEA
 				VTG aVTG = new VTG( 10 );
 				aVTG.m_RawMessage = aMessage;
 
-				string vStr = aVTG.m_RawMessage;
-				string[] fieldsArr = Strings.Split( vStr, new char[] { ',','*' }, false );
+				string[] fieldsArr = Strings.Split( aMessage, new char[] { ',','*' }, false );
 
 				for ( int i = 0; i < fieldsArr.GetLength( 0 ); i++ )
 				{
