@@ -207,10 +207,10 @@ namespace MIF.Primitives
                 int x1, y1;
                 MyUtils.MapTrans.GetPixel(mNode2.X, mNode2.Y, out x1, out y1);
 
-                ptStart.X = (float)x;
-                ptStart.Y = (float)y;
-                ptEnd.X = (float)x1;
-                ptEnd.Y = (float)y1;
+                ptStart.X = x;
+                ptStart.Y = y;
+                ptEnd.X = x1;
+                ptEnd.Y = y1;
 
                 g.DrawLine(aPen, ptStart, ptEnd);
                 return true;
