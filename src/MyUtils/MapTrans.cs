@@ -59,9 +59,7 @@ namespace MyUtils {
     /// Point is a struct, so the pixel coordinates reach the caller through an out parameter.
     /// </summary>
     public static void GetPixel(PointDouble deg_point, out Point out_pix_point) {
-      int x, y;
-      GetPixel(deg_point.X, deg_point.Y, out x, out y);
-      out_pix_point = new Point(x, y);
+      out_pix_point = GetPixel(deg_point);
     }
 
     public static Point GetPixel(PointDouble deg_point) {
@@ -83,10 +81,7 @@ namespace MyUtils {
     /// parameter.
     /// </summary>
     public static void GetDegree(Point pix_point, out PointDouble out_deg_point) {
-      double x, y;
-      GetDegree(pix_point.X, pix_point.Y, out x, out y);
-      out_deg_point.X = x;
-      out_deg_point.Y = y;
+      out_deg_point = GetDegree(pix_point);
     }
 
     public static PointDouble GetDegree(Point pix_point) {
