@@ -115,7 +115,7 @@ namespace CMifEditor.Tests {
         }
         // One click, Undo, then a whole line of two clicks.
         Click(50);
-        Call(frm, "undoToolStripMenuItem_Click", null, EventArgs.Empty);
+        Call(frm, "undoToolStripMenuItem_Click_1", null, EventArgs.Empty);
         Click(100);
         Click(150);
         MIFLine line = map[5] as MIFLine;
